@@ -6,11 +6,10 @@ namespace Teamplan {
     
     
     /// <summary>
-    /// Embedded (no-PIA) COM interface: the runtime matches it to the host's type by this Guid, and
+    /// COM interface: the runtime matches it to the host's type by this Guid, and
     /// calls go through the DispIds rather than vtable order, so only the members listed here are
     /// callable and none may be renumbered.
     /// </summary>
-    [TypeIdentifier()]
     [Guid("A57A0000-0200-1021-B2C5-00C0DF438041")]
     [ComImport()]
     [DefaultMember("Name")]
@@ -114,7 +113,6 @@ namespace Teamplan {
     ///     ppMergeTouching
     ///     ppMergeAll
     /// </summary>
-    [TypeIdentifier("a57a0000-0200-711b-b2c5-00c0df438041", "Teamplan.ppLinkableObjectMergeSections")]
     public enum ppLinkableObjectMergeSections {
         
         /// <summary>
@@ -256,7 +254,6 @@ namespace Teamplan {
     ///     ppTaskActivityTemplate
     ///     ppSummaryTask
     /// </summary>
-    [TypeIdentifier("a57a0000-0200-711b-b2c5-00c0df438041", "Teamplan.ppObjectType")]
     public enum ppObjectType {
         /// <summary>
         /// The values are sparse host type codes, not indexes; gaps are deliberate, so new members
