@@ -68,9 +68,10 @@ namespace TeamplanHost
                     foreach (var shortcut in group)
                     {
                         var button = new Button { Text = shortcut.ShortcutText, Size = new Size(80, 64), TextImageRelation = TextImageRelation.ImageAboveText };
-                        if (File.Exists(IconPath(shortcut)))
+                        var icon = IconPath(shortcut);
+                        if (File.Exists(icon))
                         {
-                            button.Image = new Icon(IconPath(shortcut)).ToBitmap();
+                            button.Image = new Icon(icon).ToBitmap();
                         }
                         tips.SetToolTip(button, shortcut.ShortCutTooltip);
                         var addIn = addIns.First(a => a.GetType().Assembly.GetName().Name == shortcut.AssemblyFileName);
