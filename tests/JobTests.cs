@@ -151,6 +151,11 @@ namespace GalviRio.Tests
             Assert.Contains("<span class=\"increased\">75%</span>", html);
             Assert.Contains("The task with ID 1999 could not be found", html);
             Assert.Equal(75.0, Export().Tasks[0].OPC);
+
+            // A failing import still ends its transaction.
+            File.WriteAllText(file, $"{{\"ProjectGuid\": \"{_project.ProjectGuid}\", \"Tasks\": null}}");
+            Assert.Throws<NullReferenceException>(() => new DataImport().ImportData(file, _project));
+            Assert.Null(_project.Transaction);
         }
 
         [Fact]

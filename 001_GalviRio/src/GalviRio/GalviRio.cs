@@ -181,45 +181,50 @@ namespace GalviRio
         public void Import(Teamplan.Project tpProject, PowerprojectData.Project connectProject, IImportReport importReport)
         {
             // All progress marks are applied inside one transaction opened here and closed after
-            // the loop; an exception from an uncaught call in between leaves EndTransaction
-            // unreached.
+            // the loop, also when a call in between throws.
             tpProject.StartTransaction("Mirilio Connect Import");
-            var currentUser = tpProject.CurrentUser();
-            // The progress period and merge mode are read once from the current user and applied
-            // to every task in this import.
-            var progressPeriod = currentUser.CurrentProgressPeriod;
-            var mergeMode = currentUser.ProgressMergeMode;
-            foreach (var task in connectProject.Tasks)
+            try
             {
-                Teamplan.ITask ppTask = null;
-                try
+                var currentUser = tpProject.CurrentUser();
+                // The progress period and merge mode are read once from the current user and applied
+                // to every task in this import.
+                var progressPeriod = currentUser.CurrentProgressPeriod;
+                var mergeMode = currentUser.ProgressMergeMode;
+                foreach (var task in connectProject.Tasks)
                 {
-                    // ObjectFromID may throw for an id that no longer exists, so the exception is
-                    // swallowed and the null check below treats it as a missing task.
-                    ppTask = tpProject.ObjectFromID(task.Id);
-                }
-                catch (Exception)
-                {
-                    // do nothing
-                }
-                if (ppTask is null)
-                {
-                    importReport.RecordMissingTask(task.Id);
-                    continue;
-                }
-                // Compares against the unrounded stored percentage, while the report shows it
-                // rounded to two places, so a row can read the same value in both columns and
-                // still be classed as no-change.
-                if (task.OPC != ppTask.OverallPercentComplete)
-                {
-                    if (importReport != null)
+                    Teamplan.ITask ppTask = null;
+                    try
                     {
-                        importReport.RecordProgressChange(task, ppTask, task.OPC);
+                        // ObjectFromID may throw for an id that no longer exists, so the exception is
+                        // swallowed and the null check below treats it as a missing task.
+                        ppTask = tpProject.ObjectFromID(task.Id);
                     }
-                    ppTask.MarkOverallPercentComplete(task.OPC, progressPeriod, mergeMode);
+                    catch (Exception)
+                    {
+                        // do nothing
+                    }
+                    if (ppTask is null)
+                    {
+                        importReport.RecordMissingTask(task.Id);
+                        continue;
+                    }
+                    // Compares against the unrounded stored percentage, while the report shows it
+                    // rounded to two places, so a row can read the same value in both columns and
+                    // still be classed as no-change.
+                    if (task.OPC != ppTask.OverallPercentComplete)
+                    {
+                        if (importReport != null)
+                        {
+                            importReport.RecordProgressChange(task, ppTask, task.OPC);
+                        }
+                        ppTask.MarkOverallPercentComplete(task.OPC, progressPeriod, mergeMode);
+                    }
                 }
             }
-            tpProject.EndTransaction();
+            finally
+            {
+                tpProject.EndTransaction();
+            }
         }
     }
 
