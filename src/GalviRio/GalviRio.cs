@@ -535,7 +535,7 @@ namespace GalviRio
                             taskBase = new Task();
                             // ObjectType codes written to the file are 21 for tasks, 23 for
                             // summaries and 22 for milestones.
-                            taskBase.ObjectType = 21;
+                            taskBase.ObjectType = (int)Teamplan.ppObjectType.ppTask;
                             // The object is added to its list before its fields are filled, so a
                             // cast failure further down leaves a partly filled entry in the
                             // export.
@@ -544,12 +544,12 @@ namespace GalviRio
                         case "SUMMARYTASK":
                         case "EXPANDEDTASK":
                             taskBase = new SummaryTask();
-                            taskBase.ObjectType = 23;
+                            taskBase.ObjectType = (int)Teamplan.ppObjectType.ppExpandedTask;
                             connectProject.Summaries.Add(taskBase as SummaryTask);
                             break;
                         case "MILESTONE":
                             taskBase = new Milestone();
-                            taskBase.ObjectType = 22;
+                            taskBase.ObjectType = (int)Teamplan.ppObjectType.ppMilestone;
                             connectProject.Milestones.Add(taskBase as Milestone);
                             break;
                         default:
