@@ -22,7 +22,7 @@ namespace GalviRio
         /// </summary>
         public void RecordProgressChange(Task task, Teamplan.ITask ppTask, double newOPC)
         {
-            var currentPc = System.Math.Round(ppTask.OverallPercentComplete,2);
+            var currentPc = Math.Round(ppTask.OverallPercentComplete,2);
             string clazz = "no-change";
             if (newOPC > currentPc)
             {
@@ -159,7 +159,7 @@ namespace GalviRio
             _exporters.ForEach(ex => ex.Export(tpProject, connectProject));
 
             var json = JsonConvert.SerializeObject(connectProject, Newtonsoft.Json.Formatting.Indented);
-            System.IO.File.WriteAllText(fname, json);
+            File.WriteAllText(fname, json);
             MessageBox.Show("Json file has been exported", "Mirilio Connect AddIn", MessageBoxButtons.OK);
         }
 
@@ -320,8 +320,6 @@ namespace GalviRio
         public void ApplicationStart(object application)
         {
             _tpApp = application as Teamplan.IApplication;
-
-            Teamplan.Project project = _tpApp.ActiveProject;
         }
 
         /// <summary>
@@ -420,7 +418,7 @@ namespace GalviRio
             ToolbarHelper.ToolbarHelperArguments addinSettings = new ToolbarHelper.ToolbarHelperArguments();
             // Shortcuts point at the MirilioConnect folder under the application's C# add-ons
             // path, with icon paths relative to it.
-            addinSettings.AddinsPath = Path.Combine(toolbarHelper.GetCSharpAddonsPath(), "MirilioConnect").ToString();
+            addinSettings.AddinsPath = Path.Combine(toolbarHelper.GetCSharpAddonsPath(), "MirilioConnect");
             addinSettings.AssemblyFileName = "GalviRio";
             addinSettings.TabGroupName = "Mirilio Connect";
             addinSettings.TabName = "Add-Ins";
@@ -464,8 +462,7 @@ namespace GalviRio
             {
                 // Each element goes through Convert.ToInt32, so non-integer numbers are rounded
                 // and non-numeric values throw.
-                int[] intCodes = codes.Select(Convert.ToInt32).ToArray();
-                return new List<int>(intCodes);
+                return codes.Select(Convert.ToInt32).ToList();
             }
 
             private Dictionary<String, String> GetBarUDFs(Teamplan.Project tpProject)
@@ -568,7 +565,7 @@ namespace GalviRio
 
 
                     taskBase.Name = chosenName;
-                    taskBase.Id = (int)row["id"];
+                    taskBase.Id = taskBaseId;
                     taskBase.UniqueId = Guid.Parse(row["guid"].ToString());
                     taskBase.ParentSummaryId = (int)row["etask"];
                     taskBase.Start = (DateTime)row["start"];
@@ -576,7 +573,7 @@ namespace GalviRio
                     taskBase.Duration = (Double)row["attribute('duration.hours')"];
                     taskBase.OPC = (Double)row["overallpercentcomplete"];
                     taskBase.ChartOrder = (Double)row["chartorder"];
-                    taskBase.BarId = (Int32)row["bar"];
+                    taskBase.BarId = taskBarId;
 
                     // The codes column is either null, a single value, or an array; a single value
                     // is wrapped in a one-item list so both shapes end up in Codes.
