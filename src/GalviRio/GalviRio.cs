@@ -130,7 +130,7 @@ namespace GalviRio
             ImportReport impRep = new ImportReport();
             // The report is filled by the importers before the form is created, so the form gets
             // the complete list of changes.
-            _importers.ForEach(ex => ex.Import(tpProject, connectProject, impRep));
+            _importers.ForEach(importer => importer.Import(tpProject, connectProject, impRep));
             ImportReportForm f = new ImportReportForm();
             f.Report = impRep;
             f.Show();
@@ -156,7 +156,7 @@ namespace GalviRio
                 connectProject.ProjectGuid = Guid.Parse(tpProject.ProjectSummary.ProjectGuid);
             }
 
-            _exporters.ForEach(ex => ex.Export(tpProject, connectProject));
+            _exporters.ForEach(exporter => exporter.Export(tpProject, connectProject));
 
             var json = JsonConvert.SerializeObject(connectProject, Newtonsoft.Json.Formatting.Indented);
             File.WriteAllText(fname, json);
@@ -471,17 +471,17 @@ namespace GalviRio
                 // "plot_no,Text,area,Number" gives plot_no => Text and area => Number; a trailing
                 // name without a partner gets an empty value. Add throws if two names match after
                 // lower-casing.
-                string[] bar_udfs = tpProject.ListOfUDFsAsCommaSeparatedString(Teamplan.ppObjectType.ppBar).Split(',');
+                string[] udfNamesAndTypes = tpProject.ListOfUDFsAsCommaSeparatedString(Teamplan.ppObjectType.ppBar).Split(',');
                 var barUdfs = new Dictionary<string, string>();
-                for (int i = 0; i < bar_udfs.Count(); i += 2)
+                for (int i = 0; i < udfNamesAndTypes.Count(); i += 2)
                 {
-                    if (i + 1 < bar_udfs.Count())
+                    if (i + 1 < udfNamesAndTypes.Count())
                     {
-                        barUdfs.Add(bar_udfs[i].ToLower(), bar_udfs[i + 1]);
+                        barUdfs.Add(udfNamesAndTypes[i].ToLower(), udfNamesAndTypes[i + 1]);
                     }
                     else
                     {
-                        barUdfs.Add(bar_udfs[i].ToLower(), "");
+                        barUdfs.Add(udfNamesAndTypes[i].ToLower(), "");
                     }
                 }
 
